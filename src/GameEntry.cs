@@ -416,6 +416,7 @@ public class GameEntry : MonoBehaviour
             if (position.x == 0)
             {
                 position = GameZomSetting.GetInstance().list_missionPos[i];
+                AddMissionPosition(missionIndex[i], position);
             }
             Debug.Log("missionIndex[i]:" + missionIndex[i]);
             StaticMissionContent.Mission mission = GameZomSetting.GetInstance().staticMissionContent.missions[missionIndex[i]];

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [ExecuteInEditMode]
-public class GamePanelCameraEffect
+public class GamePanelCameraEffect : MonoBehaviour
 {
 	public float rate = 0;
 	public float speed = 1;

@@ -1,0 +1,6 @@
+/// <summary>
+/// The burning grenade.
+/// </summary>
+public class BurnGrenade : Grenade
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The HUD's cross hair.
+/// </summary>
+public class CrossHairManager : MonoBehaviour
+{
+}

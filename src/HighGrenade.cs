@@ -1,0 +1,6 @@
+/// <summary>
+/// The high explosive grenade.
+/// </summary>
+public class HighGrenade : Grenade
+{
+}
