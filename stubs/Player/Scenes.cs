@@ -123,9 +123,9 @@ public static class Scenes
         Object("LoadingPanel").AddComponent<GamePanelLoadingController>();
         Object("UILoading").AddComponent<GamePanelUILoading>();
         Object("CameraEffect").AddComponent<GamePanelCameraEffect>();
-        Box("Zombie", "Zombie", new Vector3(0, 1, 10), new Vector3(1, 2, 1)).tag = "Zombie";
-        Box("Ground", "World Collision", new Vector3(0, -0.5f, 0), new Vector3(100, 1, 100));
-        Box("Projectile", "Default", new Vector3(0, 1.5f, 5), new Vector3(0.1f, 0.1f, 0.1f)).AddComponent<ProjectileCollider>();
+        Box("Zombie", LayerMask.NameToLayer("Zombie"), new Vector3(0, 1, 10), new Vector3(1, 2, 1)).tag = "Zombie";
+        Box("Ground", LayerMask.NameToLayer("World Collision"), new Vector3(0, -0.5f, 0), new Vector3(100, 1, 100));
+        Box("Projectile", 0, new Vector3(0, 1.5f, 5), new Vector3(0.1f, 0.1f, 0.1f)).AddComponent<ProjectileCollider>();
     }
 
     private static GameObject Object(string name, Transform parent = null, bool active = true, string label = null)
@@ -170,10 +170,10 @@ public static class Scenes
         return Engine.Prefab(tutorial);
     }
 
-    private static GameObject Box(string name, string layer, Vector3 position, Vector3 size)
+    private static GameObject Box(string name, int layer, Vector3 position, Vector3 size)
     {
         GameObject box = Object(name);
-        box.layer = Math.Max(0, LayerMask.NameToLayer(layer));
+        box.layer = layer;
         box.transform.position = position;
         box.AddComponent<BoxCollider>().size = size;
         return box;

@@ -29,12 +29,12 @@ namespace UnityEngine
             return gameObject;
         }
 
-        public static IEnumerable<GameObject> Tree(GameObject root)
+        private static IEnumerable<GameObject> Tree(GameObject root)
         {
             return new[] { root }.Concat(root.transform.children.SelectMany(c => Tree(c.gameObject)));
         }
 
-        /// <summary>One frame: Start for new active behaviours, Update, coroutines, then destroys and a level load.</summary>
+        /// <summary>One frame: Start for new active behaviours, Update, coroutines (an inactive object's stop), then destroys and a level load.</summary>
         public static void Frame()
         {
             Time.deltaTime = FrameTime * Time.timeScale;
@@ -53,14 +53,14 @@ namespace UnityEngine
             }
             foreach (var coroutine in coroutines.ToList())
             {
-                coroutines.Remove(coroutine);
-                if (coroutine.wake <= Time.time && coroutine.owner.gameObject.activeInHierarchy && scene.Contains(coroutine.owner.gameObject))
+                if (!coroutine.owner.gameObject.activeInHierarchy || !scene.Contains(coroutine.owner.gameObject))
                 {
-                    StartCoroutine(coroutine.owner, coroutine.routine);
+                    coroutines.Remove(coroutine);
                 }
-                else if (scene.Contains(coroutine.owner.gameObject))
+                else if (coroutine.wake <= Time.time)
                 {
-                    coroutines.Add(coroutine);
+                    coroutines.Remove(coroutine);
+                    StartCoroutine(coroutine.owner, coroutine.routine);
                 }
             }
             foreach (GameObject gameObject in destroyed.ToList())

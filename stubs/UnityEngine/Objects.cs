@@ -167,7 +167,6 @@ namespace UnityEngine
     /// <summary>An axis-aligned box around the object's position, for Physics.Raycast.</summary>
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = Vector3.one;
     }
 
@@ -175,11 +174,10 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1f;
 
         public void AddForce(Vector3 force)
         {
-            velocity = velocity + force * (0.02f / mass);
+            velocity = velocity + force * 0.02f;
         }
 
         public void AddForceAtPosition(Vector3 force, Vector3 position)

@@ -153,7 +153,7 @@ namespace UnityEngine
             float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
             foreach (BoxCollider box in Engine.scene.Where(g => g.activeInHierarchy && (layerMask & 1 << g.layer) != 0).SelectMany(g => g.components.OfType<BoxCollider>()))
             {
-                Vector3 low = box.transform.position + box.center - box.size * 0.5f, high = low + box.size;
+                Vector3 low = box.transform.position - box.size * 0.5f, high = low + box.size;
                 float[] lo = { low.x, low.y, low.z }, hi = { high.x, high.y, high.z };
                 float near = 0, far = maxDistance;
                 for (int i = 0; i < 3; i++)
