@@ -25,7 +25,8 @@ namespace UnityEngine
         /// <summary>Takes the object and its children out of the scene, so that only copies of it run.</summary>
         public static GameObject Prefab(GameObject gameObject)
         {
-            scene.RemoveAll(g => Tree(gameObject).Contains(g));
+            HashSet<GameObject> prefab = Tree(gameObject).ToHashSet();
+            scene.RemoveAll(prefab.Contains);
             return gameObject;
         }
 
