@@ -385,7 +385,7 @@ public class GameEntry : MonoBehaviour
                         noMission = true;
                     }
                 }
-                // With no saved mission to reuse, a random index is drawn.
+                // With no saved mission to reuse, a random index that no other slot holds is drawn.
                 if (!noMission)
                 {
                     bool falg = false;
@@ -397,13 +397,13 @@ public class GameEntry : MonoBehaviour
                         falg = false;
                         for (int j = 0; j < num; ++j)
                         {
-                            if (missionIndex[j] == missionIndex[i])
+                            if (j != i && missionIndex[j] == missionIndex[i])
                             {
                                 falg = true;
                             }
                         }
                     }
-                    while (!falg);
+                    while (falg);
                 }
             }
         }

@@ -90,6 +90,7 @@ public class PlayerPropsManager : MonoBehaviour, IPlayerState, IZombieEnvironmen
         // Flattening the direction keeps the probe horizontal, so looking up or down does not aim
         // it into the sky or the floor.
         direction.y = 0f;
+        direction = direction.normalized;
         Debug.Log("director:" + direction);
         Ray ray = new Ray(player.transform.position, direction);
         if (Physics.Raycast(ray, out RaycastHit hitInfo, throwZombieTargetStartDistance, 1 << LayerMask.NameToLayer("World Collision")))
@@ -408,7 +409,7 @@ public class PlayerPropsManager : MonoBehaviour, IPlayerState, IZombieEnvironmen
             this.setting.save();
             // Spawns 1 unit right and 1 unit up in the player's local frame, with a random spin.
             GameObject normalGrenade = (GameObject) UnityEngine.Object.Instantiate(Resources.Load("Prefabs/grenades_3"), this.player.transform.position + (this.player.transform.rotation * new Vector3(1f, 1f, 0f)), UnityEngine.Random.rotation);
-            normalGrenade.GetComponent<BurnGrenade>().damage = this.setting.weaponConfiguration.normalGrenade.damage;
+            normalGrenade.GetComponent<BurnGrenade>().damage = this.setting.weaponConfiguration.burnGrenade.damage;
             normalGrenade.SetActive(true);
             GameObject player = GameObject.Find("FPS Weapons");
             if (player == null)
@@ -462,7 +463,7 @@ public class PlayerPropsManager : MonoBehaviour, IPlayerState, IZombieEnvironmen
             item.num--;
             this.setting.save();
             GameObject normalGrenade = (GameObject) UnityEngine.Object.Instantiate(Resources.Load("Prefabs/grenades_2"), this.player.transform.position + (this.player.transform.rotation * new Vector3(1f, 1f, 0f)), UnityEngine.Random.rotation);
-            normalGrenade.GetComponent<HighGrenade>().damage = this.setting.weaponConfiguration.normalGrenade.damage;
+            normalGrenade.GetComponent<HighGrenade>().damage = this.setting.weaponConfiguration.highGrenade.damage;
             normalGrenade.SetActive(true);
             GameObject player = GameObject.Find("FPS Weapons");
             if (player == null)

@@ -56,9 +56,9 @@ public class PlayerTutorialsController : MonoBehaviour
 
     private void Start()
     {
-        // Runs when the saved state is in 1..48, when a debug index is set, or when endless mode
-        // has an unseen scope tutorial. The debug index takes priority.
-        if (((GameZomSetting.GetInstance().playerConfiguration.tutorialsState > 0) && (GameZomSetting.GetInstance().playerConfiguration.tutorialsState <= 0x30)) || ((this.debugIndex > 0) || (this.isEndlessSniper && !GameZomSetting.GetInstance().playerConfiguration.isNotNewToScopeMode)))
+        // Runs when the saved state is in 1..48 outside endless mode, when a debug index is set, or
+        // when endless mode has an unseen scope tutorial. The debug index takes priority.
+        if (((GameZomSetting.GetInstance().playerConfiguration.tutorialsState > 0) && (GameZomSetting.GetInstance().playerConfiguration.tutorialsState <= 0x30) && !this.isEndlessSniper) || ((this.debugIndex > 0) || (this.isEndlessSniper && !GameZomSetting.GetInstance().playerConfiguration.isNotNewToScopeMode)))
         {
             if (this.debugIndex > 0)
             {

@@ -10,8 +10,8 @@ public class WeaponConfiguration
     }
 
     public ShopItem healthRecover = new ShopItem { id = "healthRecover" };
-    public ShopItem burnGrenade = new ShopItem { id = "burnGrenade" };
-    public ShopItem highGrenade = new ShopItem { id = "highGrenade" };
+    public ShopItem burnGrenade = new ShopItem { id = "burnGrenade", damage = 300f };
+    public ShopItem highGrenade = new ShopItem { id = "highGrenade", damage = 400f };
     public ShopItem normalGrenade = new ShopItem { id = "normalGrenade", damage = 200f };
     public ShopItem zombieAttractTarget = new ShopItem { id = "zombieAttractTarget" };
     public ShopItem timeFreeze = new ShopItem { id = "timeFreeze" };

@@ -59,10 +59,11 @@ public class MissionTests : GameTest
         Vector3 free = Get<Rigidbody>("BurnGrenade(Clone)").velocity;
         Assert.Equal(40f, free.z);
         Assert.Equal(6f, free.y);
+        Assert.Equal(300f, Get<BurnGrenade>("BurnGrenade(Clone)").damage);
         Assert.Equal(2, Count("burnGrenade"));
 
         Run("wait 0.5", "send Player throwHighGrenade");
-        Assert.Equal(200f, Get<HighGrenade>("HighGrenade(Clone)").damage);
+        Assert.Equal(400f, Get<HighGrenade>("HighGrenade(Clone)").damage);
         Assert.Equal(2, Count("highGrenade"));
     }
 
@@ -72,6 +73,7 @@ public class MissionTests : GameTest
         Mission();
         int updates = 0;
         Props.updateZombieTargetHandle = () => updates++;
+        Props.fPSPlayer.transform.rotation = Quaternion.LookRotation(new Vector3(0, 1, 1));
         Run("send Player throwZombieAttracTarget", "wait 0.5", "send Player throwSelfDestructTarget", "send Player throwZombieAttracTarget");
         Assert.Equal("(0.00, 0.10, 8.00)", Get<Transform>("ZombieAttractTarget(Clone)").position.ToString());
         Assert.Same(Props, Props.zombieAttractTarget.mPlayerPropsManager);
