@@ -94,8 +94,8 @@ public class GameEntry : MonoBehaviour
     /// </summary>
     public void checkOfferGift(){
         // 360 seconds of real time since the first load must pass before any offer pops up.
-        float dataTime = Time.realtimeSinceStartup - GameZomSetting.firstLoadTime;
-        if(dataTime < 360f){
+        float timeSinceFirstLoad = Time.realtimeSinceStartup - GameZomSetting.firstLoadTime;
+        if(timeSinceFirstLoad < 360f){
             return;
         }
         if(GameZomSetting.GetInstance().completecntbyMpFive == 1){
@@ -109,8 +109,8 @@ public class GameEntry : MonoBehaviour
     /// </summary>
     public bool OnLevelHardOfferWeapon(){
         int random = UnityEngine.Random.Range(0,MAX_DIS);
-        float dataTime = Time.realtimeSinceStartup - GameZomSetting.firstLoadTime;
-        if(dataTime < 360f){
+        float timeSinceFirstLoad = Time.realtimeSinceStartup - GameZomSetting.firstLoadTime;
+        if(timeSinceFirstLoad < 360f){
             return false;
         }
         // Continuing on 0 to 30 out of 0 to 99 gives a 31 in 100 chance.
@@ -138,12 +138,12 @@ public class GameEntry : MonoBehaviour
                 itemList.Add(i);
             }
         }
-        int ops = -1;
+        int pick = -1;
         if(itemList.Count == 0){
-            return ops;
+            return pick;
         }
-        ops = UnityEngine.Random.Range(0,itemList.Count);
-        int bill_id = itemList[ops];
+        pick = UnityEngine.Random.Range(0,itemList.Count);
+        int bill_id = itemList[pick];
         return bill_id;
     }
 
@@ -163,8 +163,8 @@ public class GameEntry : MonoBehaviour
                 }
             }
         }
-        int ops = UnityEngine.Random.Range(0,itemList.Count);
-        int bill_id = itemList[ops];
+        int pick = UnityEngine.Random.Range(0,itemList.Count);
+        int bill_id = itemList[pick];
         return bill_id;
     }
 
@@ -247,8 +247,8 @@ public class GameEntry : MonoBehaviour
         if(GameZomSetting.GetInstance().isTutorialsOver == false){
             return false;
         }
-        float dataTime = Time.realtimeSinceStartup - GameZomSetting.firstLoadTime;
-        if(dataTime < 360f){
+        float timeSinceFirstLoad = Time.realtimeSinceStartup - GameZomSetting.firstLoadTime;
+        if(timeSinceFirstLoad < 360f){
             return false;
         }
         if(GameZomSetting.GetInstance().failTimes >= 1){
@@ -366,44 +366,44 @@ public class GameEntry : MonoBehaviour
         {
             if (missionIndex[i] < 0)
             {
-                bool noMission = false;
+                bool foundSavedMission = false;
                 // The loop does not break, so the last saved mission not already in a slot fills
                 // it.
                 foreach (PlayerConfiguration.MissionInfo mi in GameZomSetting.GetInstance().playerConfiguration.missionInfoList)
                 {
-                    bool find = true;
+                    bool isUnused = true;
                     for (int j = 0; j < num; ++j)
                     {
                         if (missionIndex[j] == mi.index && missionIndex[j] > 0)
                         {
-                            find = false;
+                            isUnused = false;
                         }
                     }
-                    if (find)
+                    if (isUnused)
                     {
                         missionIndex[i] = mi.index;
-                        noMission = true;
+                        foundSavedMission = true;
                     }
                 }
                 // With no saved mission to reuse, a random index that no other slot holds is drawn.
-                if (!noMission)
+                if (!foundSavedMission)
                 {
-                    bool falg = false;
+                    bool isDuplicate = false;
                     do
                     {
                         // The integer overload excludes 145, so this yields 100 to 144. missions
                         // must hold at least 145 entries.
                         missionIndex[i] = UnityEngine.Random.Range(100, 145);
-                        falg = false;
+                        isDuplicate = false;
                         for (int j = 0; j < num; ++j)
                         {
                             if (j != i && missionIndex[j] == missionIndex[i])
                             {
-                                falg = true;
+                                isDuplicate = true;
                             }
                         }
                     }
-                    while (falg);
+                    while (isDuplicate);
                 }
             }
         }
@@ -713,7 +713,7 @@ public class GameEntry : MonoBehaviour
         instance.transform.localScale = new Vector3(1, 1, 1);
         instance.transform.localPosition = new Vector3(0, 0, 0);
         instance.GetComponent<MissionInfoController>().mission = mission;
-        instance.GetComponent<MissionInfoController>().curCurGameEntry = this;
+        instance.GetComponent<MissionInfoController>().curGameEntry = this;
         instance.GetComponent<MissionInfoController>().UpdateUI();
     }
 

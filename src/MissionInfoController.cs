@@ -6,7 +6,7 @@ using UnityEngine;
 public class MissionInfoController : MonoBehaviour
 {
     public StaticMissionContent.Mission mission;
-    public GameEntry curCurGameEntry;
+    public GameEntry curGameEntry;
 
     public void UpdateUI()
     {
