@@ -83,8 +83,6 @@ public class PlayerPropsManager : MonoBehaviour, IPlayerState, IZombieEnvironmen
     /// </summary>
     private Vector3 findEmptyPosition()
     {
-        Vector3 zero;
-        float throwZombieTargetStartDistance = 8f;
         FPSPlayer player = base.transform.GetComponentInChildren<FPSPlayer>();
         Vector3 direction = (player.transform.rotation * new Vector3(0f, 0f, 1f));
         // Flattening the direction keeps the probe horizontal, so looking up or down does not aim
@@ -93,15 +91,13 @@ public class PlayerPropsManager : MonoBehaviour, IPlayerState, IZombieEnvironmen
         direction = direction.normalized;
         Debug.Log("director:" + direction);
         Ray ray = new Ray(player.transform.position, direction);
-        if (Physics.Raycast(ray, out RaycastHit hitInfo, throwZombieTargetStartDistance, 1 << LayerMask.NameToLayer("World Collision")))
+        if (Physics.Raycast(ray, out RaycastHit hitInfo, THROW_ZOMBIE_TARGET_START_DISTANCE, 1 << LayerMask.NameToLayer("World Collision")))
         {
-            zero = hitInfo.point;
             Debug.Log("HERE11111");
-            return zero;
+            return hitInfo.point;
         }
-        zero = player.transform.position + (direction * 8f);
         Debug.Log("HERE22222");
-        return zero;
+        return player.transform.position + (direction * THROW_ZOMBIE_TARGET_START_DISTANCE);
     }
 
     public int getDamageReceiveRate()
@@ -408,20 +404,20 @@ public class PlayerPropsManager : MonoBehaviour, IPlayerState, IZombieEnvironmen
             item.num--;
             this.setting.save();
             // Spawns 1 unit right and 1 unit up in the player's local frame, with a random spin.
-            GameObject normalGrenade = (GameObject) UnityEngine.Object.Instantiate(Resources.Load("Prefabs/grenades_3"), this.player.transform.position + (this.player.transform.rotation * new Vector3(1f, 1f, 0f)), UnityEngine.Random.rotation);
-            normalGrenade.GetComponent<BurnGrenade>().damage = this.setting.weaponConfiguration.burnGrenade.damage;
-            normalGrenade.SetActive(true);
-            GameObject player = GameObject.Find("FPS Weapons");
-            if (player == null)
+            GameObject burnGrenade = (GameObject) UnityEngine.Object.Instantiate(Resources.Load("Prefabs/grenades_3"), this.player.transform.position + (this.player.transform.rotation * new Vector3(1f, 1f, 0f)), UnityEngine.Random.rotation);
+            burnGrenade.GetComponent<BurnGrenade>().damage = this.setting.weaponConfiguration.burnGrenade.damage;
+            burnGrenade.SetActive(true);
+            GameObject fpsWeapons = GameObject.Find("FPS Weapons");
+            if (fpsWeapons == null)
             {
                 Debug.LogError("cannot find BoxColliderect");
             }
             // Ray normalizes its direction, so only the cast distance Grenade.throwRange limits
             // the reach. Only colliders on the Zombie layer count.
-            Ray forwardRay = new Ray(player.transform.position, player.transform.rotation * new Vector3(0f, 0f, Grenade.throwRange));
+            Ray forwardRay = new Ray(fpsWeapons.transform.position, fpsWeapons.transform.rotation * new Vector3(0f, 0f, Grenade.throwRange));
             if (Physics.Raycast(forwardRay, out RaycastHit hitInfo, Grenade.throwRange, 1 << LayerMask.NameToLayer("Zombie")))
             {
-                Vector3 selfPosition = normalGrenade.transform.position;
+                Vector3 selfPosition = burnGrenade.transform.position;
                 Vector3 zombiePosition = hitInfo.collider.gameObject.transform.position;
                 // Aimed throw: horizontal force is proportional to the offset divided by 0.5. For
                 // a zombie 10 units away on x, deltaX is -10, giving forceX = -100 × -10 / 0.5 =
@@ -434,7 +430,7 @@ public class PlayerPropsManager : MonoBehaviour, IPlayerState, IZombieEnvironmen
                 float forceZ = ((-100f * deltaZ) / deltaTime);
                 // Vertical force is 250 minus 200 per unit the grenade sits above the zombie. At 1
                 // unit above, it is 50.
-                normalGrenade.GetComponent<Rigidbody>().AddForceAtPosition(new Vector3(forceX, (500f * deltaTime) - ((100f * deltaY) / deltaTime), forceZ), selfPosition);
+                burnGrenade.GetComponent<Rigidbody>().AddForceAtPosition(new Vector3(forceX, (500f * deltaTime) - ((100f * deltaY) / deltaTime), forceZ), selfPosition);
             }
             else
             {
@@ -442,11 +438,11 @@ public class PlayerPropsManager : MonoBehaviour, IPlayerState, IZombieEnvironmen
                 // Free throw. With y force 300 and the weapon at height 0: 0.3 + sqrt(9 + 100) /
                 // 10 ≈ 1.344, so x ≈ -1 / 1.344 / 0.02 ≈ -37. That push is to the local left,
                 // opposite the +1 x spawn offset.
-                float finalHeight = (forceRelative.y * 0.001f) + (Mathf.Sqrt(Mathf.Pow(0.01f * forceRelative.y, 2f) + (20f * ((5f + player.transform.position.y) - 0f))) / 10f);
+                float finalHeight = (forceRelative.y * 0.001f) + (Mathf.Sqrt(Mathf.Pow(0.01f * forceRelative.y, 2f) + (20f * ((5f + fpsWeapons.transform.position.y) - 0f))) / 10f);
                 forceRelative.x = (-1f / finalHeight) / 0.02f;
-                Vector3 force = player.transform.rotation * forceRelative;
+                Vector3 force = fpsWeapons.transform.rotation * forceRelative;
                 Debug.Log(("orignalF :" + forceRelative.x) + " " + finalHeight);
-                normalGrenade.GetComponent<Rigidbody>().AddForce(force);
+                burnGrenade.GetComponent<Rigidbody>().AddForce(force);
             }
         }
     }
@@ -462,18 +458,18 @@ public class PlayerPropsManager : MonoBehaviour, IPlayerState, IZombieEnvironmen
             UserPack.PackItem item = this.setting.GetPackItem(this.setting.weaponConfiguration.highGrenade.id);
             item.num--;
             this.setting.save();
-            GameObject normalGrenade = (GameObject) UnityEngine.Object.Instantiate(Resources.Load("Prefabs/grenades_2"), this.player.transform.position + (this.player.transform.rotation * new Vector3(1f, 1f, 0f)), UnityEngine.Random.rotation);
-            normalGrenade.GetComponent<HighGrenade>().damage = this.setting.weaponConfiguration.highGrenade.damage;
-            normalGrenade.SetActive(true);
-            GameObject player = GameObject.Find("FPS Weapons");
-            if (player == null)
+            GameObject highGrenade = (GameObject) UnityEngine.Object.Instantiate(Resources.Load("Prefabs/grenades_2"), this.player.transform.position + (this.player.transform.rotation * new Vector3(1f, 1f, 0f)), UnityEngine.Random.rotation);
+            highGrenade.GetComponent<HighGrenade>().damage = this.setting.weaponConfiguration.highGrenade.damage;
+            highGrenade.SetActive(true);
+            GameObject fpsWeapons = GameObject.Find("FPS Weapons");
+            if (fpsWeapons == null)
             {
                 Debug.LogError("cannot find BoxColliderect");
             }
-            Ray forwardRay = new Ray(player.transform.position, player.transform.rotation * new Vector3(0f, 0f, Grenade.throwRange));
+            Ray forwardRay = new Ray(fpsWeapons.transform.position, fpsWeapons.transform.rotation * new Vector3(0f, 0f, Grenade.throwRange));
             if (Physics.Raycast(forwardRay, out RaycastHit hitInfo, Grenade.throwRange, 1 << LayerMask.NameToLayer("Zombie")))
             {
-                Vector3 selfPosition = normalGrenade.transform.position;
+                Vector3 selfPosition = highGrenade.transform.position;
                 Vector3 zombiePosition = hitInfo.collider.gameObject.transform.position;
                 float deltaTime = 0.5f;
                 float deltaX = selfPosition.x - zombiePosition.x;
@@ -481,16 +477,16 @@ public class PlayerPropsManager : MonoBehaviour, IPlayerState, IZombieEnvironmen
                 float deltaZ = selfPosition.z - zombiePosition.z;
                 float forceX = ((-100f * deltaX) / deltaTime);
                 float forceZ = ((-100f * deltaZ) / deltaTime);
-                normalGrenade.GetComponent<Rigidbody>().AddForceAtPosition(new Vector3(forceX, (500f * deltaTime) - ((100f * deltaY) / deltaTime), forceZ), selfPosition);
+                highGrenade.GetComponent<Rigidbody>().AddForceAtPosition(new Vector3(forceX, (500f * deltaTime) - ((100f * deltaY) / deltaTime), forceZ), selfPosition);
             }
             else
             {
                 Vector3 forceRelative = new Vector3(0f, 300f, 2000f);
-                float finalHeight = (forceRelative.y * 0.001f) + (Mathf.Sqrt(Mathf.Pow(0.01f * forceRelative.y, 2f) + (20f * ((5f + player.transform.position.y) - 0f))) / 10f);
+                float finalHeight = (forceRelative.y * 0.001f) + (Mathf.Sqrt(Mathf.Pow(0.01f * forceRelative.y, 2f) + (20f * ((5f + fpsWeapons.transform.position.y) - 0f))) / 10f);
                 forceRelative.x = (-1f / finalHeight) / 0.02f;
-                Vector3 force = player.transform.rotation * forceRelative;
+                Vector3 force = fpsWeapons.transform.rotation * forceRelative;
                 Debug.Log(("orignalF :" + forceRelative.x) + " " + finalHeight);
-                normalGrenade.GetComponent<Rigidbody>().AddForce(force);
+                highGrenade.GetComponent<Rigidbody>().AddForce(force);
             }
         }
     }
@@ -512,14 +508,14 @@ public class PlayerPropsManager : MonoBehaviour, IPlayerState, IZombieEnvironmen
                 GameObject normalGrenade = (GameObject) UnityEngine.Object.Instantiate(Resources.Load("Prefabs/grenades_1"), this.player.transform.position + (this.player.transform.rotation * new Vector3(1f, 1f, 0f)), UnityEngine.Random.rotation);
                 normalGrenade.GetComponent<Grenade>().damage = gameSetting.weaponConfiguration.normalGrenade.damage;
                 normalGrenade.SetActive(true);
-                GameObject player = GameObject.Find("FPS Weapons");
-                if (player == null)
+                GameObject fpsWeapons = GameObject.Find("FPS Weapons");
+                if (fpsWeapons == null)
                 {
                     Debug.LogError("cannot find BoxColliderect");
                 }
-                Ray forwardRay = new Ray(player.transform.position, player.transform.rotation * new Vector3(0f, 0f, Grenade.throwRange));
+                Ray forwardRay = new Ray(fpsWeapons.transform.position, fpsWeapons.transform.rotation * new Vector3(0f, 0f, Grenade.throwRange));
                 // The ray is visible only in the editor Scene view, for 5 s.
-                Debug.DrawRay(player.transform.position, (player.transform.rotation * new Vector3(0f, 0f, Grenade.throwRange)), UnityEngine.Color.blue, 5f);
+                Debug.DrawRay(fpsWeapons.transform.position, (fpsWeapons.transform.rotation * new Vector3(0f, 0f, Grenade.throwRange)), UnityEngine.Color.blue, 5f);
                 if (Physics.Raycast(forwardRay, out RaycastHit hitInfo, Grenade.throwRange, 1 << LayerMask.NameToLayer("Zombie")))
                 {
                     Vector3 selfPosition = normalGrenade.transform.position;
@@ -539,9 +535,9 @@ public class PlayerPropsManager : MonoBehaviour, IPlayerState, IZombieEnvironmen
                     // With y force 30 and the weapon at height 0: 0.03 + sqrt(0.09 + 100) / 10 ≈
                     // 1.030, so x ≈ -48.5.
                     Vector3 forceRelative = new Vector3(0f, 30f, 2000f);
-                    float finalHeight = (forceRelative.y * 0.001f) + (Mathf.Sqrt(Mathf.Pow(0.01f * forceRelative.y, 2f) + (20f * ((5f + player.transform.position.y) - 0f))) / 10f);
+                    float finalHeight = (forceRelative.y * 0.001f) + (Mathf.Sqrt(Mathf.Pow(0.01f * forceRelative.y, 2f) + (20f * ((5f + fpsWeapons.transform.position.y) - 0f))) / 10f);
                     forceRelative.x = (-1f / finalHeight) / 0.02f;
-                    Vector3 force = player.transform.rotation * forceRelative;
+                    Vector3 force = fpsWeapons.transform.rotation * forceRelative;
                     Debug.Log(("orignalF :" + forceRelative.x) + " " + finalHeight);
                     normalGrenade.GetComponent<Rigidbody>().AddForce(force);
                 }
