@@ -330,7 +330,7 @@ public class GameEntry : MonoBehaviour
         }
         // For 46 missions with 23 complete: 2 + (int)(0.5 * 4) = 4 buttons. At most 44 of 46 can
         // count, so num never exceeds 5.
-        int num = 2 + (int)(((float)completeNum / (float)missionPrecess.Length) * 4);
+        int num = 2 + (int)(((float)completeNum / missionPrecess.Length) * 4);
         if (completeNum == 0)
             num = 1;
         // Four or more completions always show at least three buttons.
@@ -876,8 +876,7 @@ public class GameEntry : MonoBehaviour
         else if (GameZomSetting.GetInstance().playerConfiguration.tutorialsState <= 15)
         {
             isShowAdVideo = false;
-            GameObject instance = null;
-            instance = Instantiate(killAllMapButton) as GameObject;
+            GameObject instance = Instantiate(killAllMapButton) as GameObject;
             instance.name = "Tutorials_Story_0";
             instance.transform.parent = mapButtonPanel;
             instance.transform.localScale = new Vector3(1, 1, 1);
@@ -888,8 +887,7 @@ public class GameEntry : MonoBehaviour
         else
         {
             isShowAdVideo = false;
-            GameObject instance = null;
-            instance = Instantiate(killAllMapButton) as GameObject;
+            GameObject instance = Instantiate(killAllMapButton) as GameObject;
             instance.name = "Tutorials_Story_1";
             instance.transform.parent = mapButtonPanel;
             instance.transform.localScale = new Vector3(1, 1, 1);

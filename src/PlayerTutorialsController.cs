@@ -58,7 +58,7 @@ public class PlayerTutorialsController : MonoBehaviour
     {
         // Runs when the saved state is in 1..48 outside endless mode, when a debug index is set, or
         // when endless mode has an unseen scope tutorial. The debug index takes priority.
-        if (((GameZomSetting.GetInstance().playerConfiguration.tutorialsState > 0) && (GameZomSetting.GetInstance().playerConfiguration.tutorialsState <= 0x30) && !this.isEndlessSniper) || ((this.debugIndex > 0) || (this.isEndlessSniper && !GameZomSetting.GetInstance().playerConfiguration.isNotNewToScopeMode)))
+        if (((GameZomSetting.GetInstance().playerConfiguration.tutorialsState > 0) && (GameZomSetting.GetInstance().playerConfiguration.tutorialsState <= 48) && !this.isEndlessSniper) || ((this.debugIndex > 0) || (this.isEndlessSniper && !GameZomSetting.GetInstance().playerConfiguration.isNotNewToScopeMode)))
         {
             if (this.debugIndex > 0)
             {
